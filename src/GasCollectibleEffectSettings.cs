@@ -1,0 +1,10 @@
+using UnityEngine;
+using CyleBex;
+
+/// <summary>
+/// An effect settings type that adds nothing to EffectSettings.
+/// </summary>
+public class GasCollectibleEffectSettings : EffectSettings
+{
+
+}
