@@ -70,7 +70,7 @@ public class UICreditsScreen : UIScreenComponent
 		AddCreditTitle("Skyler Gray");
 		// Recalculate positions and add a mask.
 		CalculateScrollLayout();
-		Image scrollViewMask = Manager.CreateImage("Flat", scrollView.content, hasRaycaster: true);
+		Image scrollViewMask = Manager.CreateImage("Flat", scrollView.content, (Sprite)null, raycastTarget: true);
 		// Fully transparent raycast target over the content so drags anywhere, not only on text,
 		// scroll the view.
 		scrollViewMask.color = new Color(0f, 0f, 0f, 0f);

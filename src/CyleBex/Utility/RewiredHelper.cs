@@ -1,8 +1,8 @@
 using System;
-using Rewired;
 
 namespace CyleBex.Utility
 {
+    using Rewired;
     /// <summary>
     /// Shortcuts for registering Rewired action callbacks on the system player or player 0.
     /// </summary>

@@ -1,0 +1,248 @@
+// The start: does Unity's part. Registers the two scenes, loads the splash, runs frames and reads
+// commands from standard input, one a line, each done before the next is read:
+//   wait S                      run S seconds of frames (60 a second)
+//   hold S Action[=value] ...   hold those Rewired actions (a bare action means 1) for S seconds, then release them
+//   click NAME [#N]             pointer click on the Button of the Nth (default first) active object named NAME
+//   scroll V NAME               set the vertical normalized position of the ScrollRect on the object named NAME
+//   show                        print every active UI Text and every active renderer, then "end"
+// Blank lines and lines starting with # are ignored. The end of input ends the program (exit 0).
+// Saves (PlayerPrefs) go to the folder named by the environment variable GAME_SAVE_DIR
+// (else ./saves), so each run can keep its own.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program
+{
+	public const int Seed = 12345;
+	// The phone screen the root canvases are sized to (portrait).
+	public static readonly Vector2 ScreenSize = new Vector2(1080f, 1920f);
+
+	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+
+	public static int Main(string[] args)
+	{
+		UnityEngine.Random.InitState(Seed);
+
+		SceneManager.RegisterScene(Constants.GetSceneName(Constants.Scene.Splash), SplashScene.Build);
+		SceneManager.RegisterScene(Constants.GetSceneName(Constants.Scene.Classic), MainScene.Build);
+
+		SceneManager.LoadScene(Constants.GetSceneName(Constants.Scene.Splash));
+
+		string line;
+		while ((line = Console.In.ReadLine()) != null)
+		{
+			try
+			{
+				Execute(line.Trim());
+			}
+			catch (Exception e)
+			{
+				Console.Out.WriteLine("error: " + e);
+			}
+			Console.Out.Flush();
+		}
+		return 0;
+	}
+
+	static void Execute(string line)
+	{
+		if (line.Length == 0 || line.StartsWith("#"))
+			return;
+
+		string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		string cmd = parts[0];
+		string rest = line.Substring(cmd.Length).Trim();
+
+		switch (cmd)
+		{
+			case "wait":
+				if (parts.Length != 2) { Error("usage: wait SECONDS"); return; }
+				Engine.Run(ParseFloat(parts[1]));
+				break;
+			case "hold":
+				Hold(parts);
+				break;
+			case "click":
+				Click(rest);
+				break;
+			case "scroll":
+				Scroll(parts, rest);
+				break;
+			case "show":
+				Show();
+				break;
+			default:
+				Error("unknown command: " + line);
+				break;
+		}
+	}
+
+	static void Error(string message)
+	{
+		Console.Out.WriteLine("error: " + message);
+	}
+
+	static float ParseFloat(string s)
+	{
+		return float.Parse(s, NumberStyles.Float, Inv);
+	}
+
+	static void Hold(string[] parts)
+	{
+		if (parts.Length < 3) { Error("usage: hold SECONDS Action[=value] ..."); return; }
+		float seconds = ParseFloat(parts[1]);
+		var actions = new List<string>();
+		for (int i = 2; i < parts.Length; i++)
+		{
+			string name = parts[i];
+			float value = 1f;
+			int eq = name.IndexOf('=');
+			if (eq >= 0)
+			{
+				value = ParseFloat(name.Substring(eq + 1));
+				name = name.Substring(0, eq);
+			}
+			Rewired.ReInput.SetActionValue(name, value);
+			actions.Add(name);
+		}
+		Engine.Run(seconds);
+		foreach (var name in actions)
+			Rewired.ReInput.SetActionValue(name, 0f);
+	}
+
+	// "NAME" or "NAME #N": the Nth (1-based) active object of that name.
+	static GameObject FindActive(string spec, out string name)
+	{
+		name = spec;
+		int n = 1;
+		int hash = spec.LastIndexOf(" #", StringComparison.Ordinal);
+		if (hash >= 0)
+		{
+			int parsed;
+			if (int.TryParse(spec.Substring(hash + 2).Trim(), NumberStyles.Integer, Inv, out parsed) && parsed >= 1)
+			{
+				n = parsed;
+				name = spec.Substring(0, hash).Trim();
+			}
+		}
+		int seen = 0;
+		foreach (var go in ActiveObjects())
+		{
+			if (go.name == name && ++seen == n)
+				return go;
+		}
+		return null;
+	}
+
+	static void Click(string spec)
+	{
+		if (spec.Length == 0) { Error("usage: click NAME [#N]"); return; }
+		string name;
+		var go = FindActive(spec, out name);
+		if (go == null)
+		{
+			Console.Out.WriteLine("click: no active object " + spec);
+			return;
+		}
+		var button = go.GetComponent<Button>();
+		if (button == null)
+		{
+			Console.Out.WriteLine("click: " + spec + " has no Button");
+			return;
+		}
+		button.OnPointerClick(null);
+	}
+
+	static void Scroll(string[] parts, string rest)
+	{
+		if (parts.Length < 3) { Error("usage: scroll VALUE NAME"); return; }
+		float value = ParseFloat(parts[1]);
+		string spec = rest.Substring(parts[1].Length).Trim();
+		string name;
+		var go = FindActive(spec, out name);
+		if (go == null)
+		{
+			Console.Out.WriteLine("scroll: no active object " + spec);
+			return;
+		}
+		var scroll = go.GetComponent<ScrollRect>();
+		if (scroll == null)
+		{
+			Console.Out.WriteLine("scroll: " + spec + " has no ScrollRect");
+			return;
+		}
+		scroll.verticalNormalizedPosition = value;
+	}
+
+	// Every object active in the hierarchy, roots in creation order, each followed by its children in order.
+	static IEnumerable<GameObject> ActiveObjects()
+	{
+		var roots = new List<GameObject>(Engine.RootObjects);
+		foreach (var root in roots)
+		{
+			if (root == null || !root.activeInHierarchy)
+				continue;
+			foreach (var go in Walk(root.transform))
+				yield return go;
+		}
+	}
+
+	static IEnumerable<GameObject> Walk(Transform t)
+	{
+		yield return t.gameObject;
+		for (int i = 0; i < t.childCount; i++)
+		{
+			var child = t.GetChild(i);
+			if (!child.gameObject.activeInHierarchy)
+				continue;
+			foreach (var go in Walk(child))
+				yield return go;
+		}
+	}
+
+	static void Show()
+	{
+		var sb = new StringBuilder();
+		foreach (var go in new List<GameObject>(ActiveObjects()))
+		{
+			foreach (var text in go.GetComponents<Text>())
+			{
+				if (text.enabled && !string.IsNullOrEmpty(text.text))
+					sb.Append("text ").Append(go.name).Append(": ").Append(text.text.Replace("\r", "").Replace("\n", "\\n")).Append('\n');
+			}
+			foreach (var renderer in go.GetComponents<Renderer>())
+			{
+				if (!renderer.enabled)
+					continue;
+				string kind = renderer is SpriteRenderer ? "sprite"
+					: renderer is LineRenderer ? "line"
+					: renderer is MeshRenderer ? "mesh"
+					: "renderer";
+				Vector3 p = go.transform.position;
+				sb.Append(kind).Append(' ').Append(go.name).Append(" (")
+					.Append(p.x.ToString("0.00", Inv)).Append(", ")
+					.Append(p.y.ToString("0.00", Inv)).Append(")\n");
+			}
+		}
+		sb.Append("end\n");
+		Console.Out.Write(sb.ToString());
+	}
+
+	// Sizes every root canvas of the scene just built to the screen, as the device would.
+	public static void SizeRootCanvases()
+	{
+		foreach (var root in Engine.RootObjects)
+		{
+			if (root == null || root.GetComponent<Canvas>() == null)
+				continue;
+			var rt = root.GetComponent<RectTransform>();
+			if (rt != null)
+				rt.sizeDelta = ScreenSize;
+		}
+	}
+}
