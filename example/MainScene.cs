@@ -16,6 +16,7 @@ using Tags = Constants.Tags;
 public static class MainScene
 {
 	public const int ObstacleLayer = 8;
+	public const string ObstacleLayerName = "Obstacle";
 	public const string BuildingShader = Constants.Shaders.Crazy.TilingSpriteAtlas.Unlit.Name;
 
 	static Material buildingMaterial;
@@ -197,7 +198,7 @@ public static class MainScene
 
 		player.VibrationIntensity = 0.5f;
 		player.VibrationDuration = 0.25f;
-		player.ObstacleLayers = 1 << ObstacleLayer;
+		player.ObstacleLayers = LayerMask.GetMask(ObstacleLayerName);
 		player.CollisionRaycastDistance = 3f;
 		player.RepeatCollisionAngleMax = 10f;
 		player.RepeatCollisionDampeningMax = 0.9f;

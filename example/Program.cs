@@ -27,6 +27,8 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		UnityEngine.Random.InitState(Seed);
+		// The project's user layer for obstacles (walls, building sides).
+		LayerMask.SetLayerName(MainScene.ObstacleLayer, MainScene.ObstacleLayerName);
 
 		SceneManager.RegisterScene(Constants.GetSceneName(Constants.Scene.Splash), SplashScene.Build);
 		SceneManager.RegisterScene(Constants.GetSceneName(Constants.Scene.Classic), MainScene.Build);
@@ -40,9 +42,17 @@ public static class Program
 			{
 				Execute(line.Trim());
 			}
+			catch (FormatException e)
+			{
+				Error(e.Message + " (" + line.Trim() + ")");
+			}
+			catch (ArgumentException e)
+			{
+				Error(e.Message);
+			}
 			catch (Exception e)
 			{
-				Console.Out.WriteLine("error: " + e);
+				Error(e.ToString());
 			}
 			Console.Out.Flush();
 		}
@@ -96,7 +106,8 @@ public static class Program
 	{
 		if (parts.Length < 3) { Error("usage: hold SECONDS Action[=value] ..."); return; }
 		float seconds = ParseFloat(parts[1]);
-		var actions = new List<string>();
+		var names = new List<string>();
+		var values = new List<float>();
 		for (int i = 2; i < parts.Length; i++)
 		{
 			string name = parts[i];
@@ -107,12 +118,24 @@ public static class Program
 				value = ParseFloat(name.Substring(eq + 1));
 				name = name.Substring(0, eq);
 			}
-			Rewired.ReInput.SetActionValue(name, value);
-			actions.Add(name);
+			names.Add(name);
+			values.Add(value);
 		}
-		Engine.Run(seconds);
-		foreach (var name in actions)
-			Rewired.ReInput.SetActionValue(name, 0f);
+		var held = new List<string>();
+		try
+		{
+			for (int i = 0; i < names.Count; i++)
+			{
+				Rewired.ReInput.SetActionValue(names[i], values[i]);
+				held.Add(names[i]);
+			}
+			Engine.Run(seconds);
+		}
+		finally
+		{
+			foreach (var name in held)
+				Rewired.ReInput.SetActionValue(name, 0f);
+		}
 	}
 
 	// "NAME" or "NAME #N": the Nth (1-based) active object of that name.
