@@ -4,7 +4,8 @@
 //   hold S Action[=value] ...   hold those Rewired actions (a bare action means 1) for S seconds, then release them
 //   click NAME [#N]             pointer click on the Button of the Nth (default first) active object named NAME
 //   scroll V NAME               set the vertical normalized position of the ScrollRect on the object named NAME
-//   show                        print every active UI Text and every active renderer, then "end"
+//   show                        print every active UI Text and every active renderer, and the state a player
+//                               sees or hears beside them (sounds, gauge, toggles, mixer...), then "end"
 // Blank lines and lines starting with # are ignored. The end of input ends the program (exit 0).
 // Saves (PlayerPrefs) go to the folder named by the environment variable GAME_SAVE_DIR
 // (else ./saves), so each run can keep its own.
@@ -156,7 +157,7 @@ public static class Program
 		int seen = 0;
 		foreach (var go in ActiveObjects())
 		{
-			if (go.name == name && ++seen == n)
+			if ((go.name == name || go.name.Replace("\n", "\\n") == name) && ++seen == n)
 				return go;
 		}
 		return null;
@@ -249,9 +250,65 @@ public static class Program
 				Vector3 p = go.transform.position;
 				sb.Append(kind).Append(' ').Append(go.name).Append(" (")
 					.Append(p.x.ToString("0.00", Inv)).Append(", ")
-					.Append(p.y.ToString("0.00", Inv)).Append(")\n");
+					.Append(p.y.ToString("0.00", Inv)).Append(")");
+				// A sprite whose art is not named after its object shows the art's name.
+				var sr = renderer as SpriteRenderer;
+				if (sr != null && sr.sprite != null && sr.sprite.name != go.name)
+					sb.Append(" = ").Append(sr.sprite.name);
+				// A mesh shows its mesh's name when it differs (a swapped model).
+				var filter = renderer is MeshRenderer ? go.GetComponent<MeshFilter>() : null;
+				if (filter != null && filter.sharedMesh != null && !string.IsNullOrEmpty(filter.sharedMesh.name) && filter.sharedMesh.name != go.name)
+					sb.Append(" = ").Append(filter.sharedMesh.name);
+				sb.Append('\n');
 			}
+			// Emitting particle systems (wheel dust, effects).
+			foreach (var particles in go.GetComponents<ParticleSystem>())
+			{
+				if (particles.isEmitting)
+					sb.Append("particles ").Append(go.name).Append('\n');
+			}
+			// What is heard: every playing source, by clip, with its volume and pitch.
+			foreach (var source in go.GetComponents<AudioSource>())
+			{
+				if (source.enabled && source.isPlaying && source.clip != null)
+					sb.Append("sound ").Append(source.clip.name).Append(" (")
+						.Append(source.volume.ToString("0.00", Inv)).Append(", ")
+						.Append(source.pitch.ToString("0.00", Inv)).Append(")\n");
+			}
+			// Icon buttons (no text of their own) by name, and faded groups by their alpha.
+			var button = go.GetComponent<Button>();
+			if (button != null && button.enabled && go.GetComponentInChildren<Text>() == null)
+				sb.Append("button ").Append(go.name).Append('\n');
+			var group = go.GetComponent<CanvasGroup>();
+			if (group != null && group.alpha > 0.005f)
+				sb.Append("group ").Append(go.name).Append(" alpha ").Append(group.alpha.ToString("0.00", Inv)).Append('\n');
+			// The game view's brightness (the game renderer's material, dimmed under overlays).
+			var gm = go.GetComponent<GameManager>();
+			if (gm != null && gm.GameRenderer != null)
+			{
+				float h, sat, v;
+				Color.RGBToHSV(gm.GameRenderer.material.color, out h, out sat, out v);
+				sb.Append("screen lightness ").Append(v.ToString("0.00", Inv)).Append('\n');
+			}
+			// UI state that is neither text nor renderer: toggles, swipe hints, badges, skin colours and art.
+			UiBuilder.Show(sb, go);
+			// The dashboard's fuel gauge: the fuel level's height and the needle's angle.
+			var fuel = go.GetComponent<FuelDisplay>();
+			if (fuel != null)
+				sb.Append("gauge fuel ").Append(fuel.Fuel.sizeDelta.y.ToString("0", Inv))
+					.Append(" needle ").Append(fuel.Needle.rotation.eulerAngles.z.ToString("0", Inv))
+					.Append(fuel.GasLight.gameObject.activeInHierarchy ? " light on" : " light off").Append('\n');
 		}
+		// The main mixer's exposed volumes (dB) and master pitch, once the AudioManager has it.
+		var mixer = AudioAssets.Mixer;
+		sb.Append("mixer");
+		foreach (var param in new[] { "MasterVolume", "MusicVolume", "SFXVolume", "MasterPitch" })
+		{
+			float v;
+			if (mixer.GetFloat(param, out v))
+				sb.Append(' ').Append(param).Append('=').Append(v.ToString("0.##", Inv));
+		}
+		sb.Append('\n');
 		sb.Append("end\n");
 		Console.Out.Write(sb.ToString());
 	}

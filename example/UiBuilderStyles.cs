@@ -259,7 +259,11 @@ public static partial class UiBuilder
 		var go = Assets.Prefab("Feedback Form");
 		go.layer = UILayer;
 		go.AddComponent<RectTransform>();
-		var version = NewText("UI_Text Version", go.transform, "Version", 20, TextAnchor.LowerRight);
+		// The form's panel (with its version text) stays closed; opening the form is printed by the form itself.
+		var panel = Rect("UI_Feedback Panel", go.transform);
+		Stretch(panel);
+		panel.gameObject.SetActive(false);
+		var version = NewText("UI_Text Version", panel, "Version", 20, TextAnchor.LowerRight);
 		var form = go.AddComponent<EasyFeedback.FeedbackForm>();
 		form.VersionText = version;
 		return form;

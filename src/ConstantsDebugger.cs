@@ -26,7 +26,6 @@ public class ConstantsDebugger : MonoBehaviour
 
 		GameObject constantsDebuggerObject = new GameObject("ConstantsDebugger (dynamic instance)");
 		ConstantsDebugger inst = constantsDebuggerObject.AddComponent<ConstantsDebugger>();
-		SetInstance(inst);
 		return instance;
 	}
 

@@ -55,6 +55,7 @@ public class UIDashboardManager : MSBehaviour
         TintableBorder.color = e.Skin.BorderColor;
 
         // add HUD extras as children to ExtrasParent
+        DeactivateExtras();
         AddExtras(e.Skin.HUDExtras);
     }
 

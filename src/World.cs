@@ -223,7 +223,6 @@ public class World : InitializableSingletonMB<World>
 
         if (attempts < 5)
         {
-            attempts++;
             Debug.LogWarning($"[World](GetRandomBuilding) Could not find a building within provided parameters! Expanding search until I find one...");
             return GetRandomTarget(dist + 8.0f, pos, excluding, attempts + 1);
         }
