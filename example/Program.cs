@@ -5,7 +5,8 @@
 //   click NAME [#N]             pointer click on the Button of the Nth (default first) active object named NAME
 //   scroll V NAME               set the vertical normalized position of the ScrollRect on the object named NAME
 //   show                        print every active UI Text and every active renderer, and the state a player
-//                               sees or hears beside them (sounds, gauge, toggles, mixer...), then "end"
+//                               sees or hears beside them (sounds, gauge, toggles, mixer, vignette, time scale,
+//                               HUD shake and tilt, skid marks laid, high-score badge...), then "end"
 // Blank lines and lines starting with # are ignored. The end of input ends the program (exit 0).
 // Saves (PlayerPrefs) go to the folder named by the environment variable GAME_SAVE_DIR
 // (else ./saves), so each run can keep its own.
@@ -289,7 +290,32 @@ public static class Program
 				float h, sat, v;
 				Color.RGBToHSV(gm.GameRenderer.material.color, out h, out sat, out v);
 				sb.Append("screen lightness ").Append(v.ToString("0.00", Inv)).Append('\n');
+				// The fumes vignette and the game's time scale (0 during a hit-frame freeze).
+				sb.Append("vignette ").Append(gm.PPP.vignette.settings.intensity.ToString("0.00", Inv))
+					.Append(" time scale ").Append(Time.timeScale.ToString("0.00", Inv)).Append('\n');
 			}
+			// The dashboard's crash shake (offset from its place) and tilt (degrees).
+			var vfx = go.GetComponent<UIVisualEffects>();
+			if (vfx != null)
+			{
+				float tilt = Mathf.DeltaAngle(0f, vfx.CarHUD.rotation.eulerAngles.z);
+				sb.Append("hud (").Append(vfx.CarHUD.anchoredPosition.x.ToString("0.00", Inv)).Append(", ")
+					.Append(vfx.CarHUD.anchoredPosition.y.ToString("0.00", Inv)).Append(") tilt ").Append(tilt.ToString("0.0", Inv)).Append('\n');
+			}
+			// The skid-mark mesh always holds every quad; the laid ones have their triangles set.
+			var marks = go.GetComponent<Skidmarks>() != null ? go.GetComponent<MeshFilter>() : null;
+			if (marks != null && marks.sharedMesh != null && marks.sharedMesh.triangles != null)
+			{
+				int[] tris = marks.sharedMesh.triangles;
+				int laid = 0;
+				for (int i = 0; i + 5 < tris.Length; i += 6)
+					if (tris[i + 1] != 0) laid++;
+				sb.Append("skidmarks ").Append(laid).Append('\n');
+			}
+			// The out-of-gas title's new-high-score badge.
+			var outta = go.GetComponent<OuttaGasScoreboard>();
+			if (outta != null && outta.HighScoreDisplay.activeInHierarchy)
+				sb.Append("badge New High Score\n");
 			// UI state that is neither text nor renderer: toggles, swipe hints, badges, skin colours and art.
 			UiBuilder.Show(sb, go);
 			// The dashboard's fuel gauge: the fuel level's height and the needle's angle.

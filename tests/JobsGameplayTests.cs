@@ -120,13 +120,24 @@ public class JobsGameplayTests
 		using (var game = new GameProcess())
 		{
 			game.Send(Start);
-			string low = game.Send("hold 0.6 Horizontal=-1", "wait 18");
-			GameProcess.AssertHas(low, "light on");
-			Assert.True(Sound(low, "Main Loop").Y > 1.05f, "music speeds up");
-			string empty = game.Send("wait 6");
-			GameProcess.AssertHas(empty, "[Analytics] game_over score=0");
+			// Pick up, idle along the south road, then head for the drop-off with little time left.
+			string fumes = game.Send("hold 0.65 Horizontal=1", "wait 0.7", "wait 15.6", "hold 0.5 Horizontal=1", "wait 2.8");
+			GameProcess.AssertHas(fumes, "light on");
+			Assert.True(Sound(fumes, "Main Loop").Y > 1.05f, "music speeds up");
+			// Runnin' on fumes: the vignette deepens from 0.20 and everything slows to 0.3.
+			GameProcess.AssertHas(fumes, "vignette 0.37");
+			GameProcess.AssertHas(fumes, "MasterPitch=0.3\n");
+			var a = Position(fumes, "sprite Car Outline");
+			var b = Position(game.Send("wait 0.1"), "sprite Car Outline");
+			Assert.True(System.Math.Abs(b.Y - a.Y) < 0.3f, "the car crawls: " + a.Y + " to " + b.Y);
+			GameProcess.AssertHas(game.Send("wait 0.4"), "text UI_Text Platez: 1");
+			// After the delivery a gas can refills the timer once before the fuel runs out.
+			string empty = game.Send("wait 34");
+			GameProcess.AssertHas(empty, "[Analytics] game_over score=1");
 			GameProcess.AssertHas(empty, "text UI_Text Outta Gas: Outta gas!");
-			GameProcess.AssertHas(empty, "text UI_Text Score: 0");
+			GameProcess.AssertHas(empty, "text UI_Text Score: 1");
+			GameProcess.AssertHas(empty, "badge New High Score");
+			GameProcess.AssertHas(empty, "MasterPitch=1\n");
 			GameProcess.AssertHas(game.Send("hold 0.2 Horn"), "[Analytics] game_start");
 		}
 	}
@@ -144,6 +155,12 @@ public class JobsGameplayTests
 			GameProcess.AssertHas(refilled, "Round time reset to 20 seconds.");
 			GameProcess.AssertHas(refilled, "= Gas Effect");
 			Assert.DoesNotContain("sprite Gas Can(Clone) (20.00, 10.00)", refilled);
+			// Pick up and deliver: the count of cans (2) is made up again.
+			string one = game.Send("wait 1.5", "hold 0.6 Horizontal=-1", "wait 1.2", "hold 0.3 Horizontal=1", "wait 3");
+			Assert.Single(Regex.Matches(one, "sprite Gas Can"));
+			string delivered = game.Send("wait 1");
+			GameProcess.AssertHas(delivered, "text UI_Text Platez: 1");
+			Assert.Equal(2, Regex.Matches(delivered, "sprite Gas Can").Count);
 		}
 	}
 
@@ -153,12 +170,18 @@ public class JobsGameplayTests
 		using (var game = new GameProcess())
 		{
 			game.Send(Start);
-			string hit = game.Send("wait 3.6");
+			// Shown within the hit-frame freeze: time stands still, the dashboard shakes and tilts.
+			string hit = game.Send("wait 3.53");
 			GameProcess.AssertHas(hit, "[Haptic] LightImpact");
 			GameProcess.AssertHas(hit, "[Vibration] player 0");
 			Assert.Matches(@"sound Collision \d", hit);
-			var p = Position(hit, "sprite Car Outline");
+			GameProcess.AssertHas(hit, "time scale 0.00");
+			Assert.Matches(@"hud \((?!0\.00, 0\.00)[^)]*\) tilt -?[2-5]\.", hit);
+			string after = game.Send("wait 0.07");
+			GameProcess.AssertHas(after, "time scale 1.00");
+			var p = Position(after, "sprite Car Outline");
 			Assert.True(p.X < 21.5f, "bounced off the east wall: " + p.X);
+			GameProcess.AssertHas(game.Send("wait 0.3"), "hud (0.00, 0.00) tilt 0.0");
 		}
 	}
 
@@ -167,8 +190,10 @@ public class JobsGameplayTests
 	{
 		using (var game = new GameProcess())
 		{
-			game.Send(Start);
-			GameProcess.AssertHas(game.Send("wait 0.8"), "particles Wheel Front Left");
+			GameProcess.AssertHas(game.Send(Start), "skidmarks 0\n");
+			string grass = game.Send("wait 0.8");
+			GameProcess.AssertHas(grass, "particles Wheel Front Left");
+			Assert.Matches(@"skidmarks [1-9]", grass);
 			string knocked = game.Send("wait 1");
 			GameProcess.AssertHas(knocked, "= Traffic Cone Knocked");
 			GameProcess.AssertHas(knocked, "sound Prop Hit (");
@@ -176,7 +201,10 @@ public class JobsGameplayTests
 			// The slow zone at x = 17 halves the speed: the engine pitch drops while in it.
 			string slowed = game.Send("wait 0.95");
 			Assert.True(Sound(slowed, "Engine").Y < 1.3f, "slowed in the slow zone");
-			GameProcess.AssertHas(game.Send("wait 4"), "mesh Traffic Cone (11.00, 0.00)\n");
+			// Half of the 8 units a second: about 1 unit in a quarter second.
+			float dx = Position(game.Send("wait 0.25"), "sprite Car Outline").X - Position(slowed, "sprite Car Outline").X;
+			Assert.True(dx > 0.8f && dx < 1.2f, "moved " + dx);
+			GameProcess.AssertHas(game.Send("wait 3.75"), "mesh Traffic Cone (11.00, 0.00)\n");
 		}
 	}
 
