@@ -20,8 +20,6 @@ namespace Rewired
 
     public enum UpdateLoopType
     {
-        Update,
-        FixedUpdate,
-        PreUpdate
+        Update
     }
 }

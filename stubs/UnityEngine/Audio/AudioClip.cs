@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine (Unity engine): AudioClip. Holds only its length; no samples.
 namespace UnityEngine
 {
-    public enum AudioDataLoadState { Unloaded, Loading, Loaded, Failed }
+    public enum AudioDataLoadState { Loaded = 2 }
 
     public sealed class AudioClip : Object
     {

@@ -36,8 +36,6 @@ namespace UnityEngine.Audio
             return m_Parameters.TryGetValue(name, out value);
         }
 
-        public bool ClearFloat(string name) { return m_Parameters.Remove(name); }
-
         /// <summary>Groups whose path (e.g. "Master/Music") starts with the given sub-path, or whose name equals it.</summary>
         public AudioMixerGroup[] FindMatchingGroups(string subPath)
         {
@@ -54,12 +52,10 @@ namespace UnityEngine.Audio
     {
         internal AudioMixerGroup(AudioMixer mixer, string name, string path)
         {
-            audioMixer = mixer;
             this.name = name;
             Path = path;
         }
 
-        public AudioMixer audioMixer { get; private set; }
         internal string Path { get; private set; }
     }
 }

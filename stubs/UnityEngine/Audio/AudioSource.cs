@@ -11,10 +11,7 @@ namespace UnityEngine
         [SerializeField] private float m_Volume = 1f;
         [SerializeField] private float m_Pitch = 1f;
         [SerializeField] private bool m_Loop;
-        [SerializeField] private bool m_Mute;
         [SerializeField] private bool m_PlayOnAwake = true;
-        [SerializeField] private float m_SpatialBlend;
-        [SerializeField] private int m_Priority = 128;
         [SerializeField] private AudioMixerGroup m_OutputAudioMixerGroup;
 
         [System.NonSerialized] private bool m_Playing;
@@ -27,21 +24,10 @@ namespace UnityEngine
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
         public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public bool mute { get { return m_Mute; } set { m_Mute = value; } }
-        public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
-        public float spatialBlend { get { return m_SpatialBlend; } set { m_SpatialBlend = Mathf.Clamp01(value); } }
-        public int priority { get { return m_Priority; } set { m_Priority = value; } }
         public AudioMixerGroup outputAudioMixerGroup { get { return m_OutputAudioMixerGroup; } set { m_OutputAudioMixerGroup = value; } }
 
         /// <summary>True while the clip (or a delay before it) or a one-shot is running and not paused.</summary>
         public bool isPlaying { get { return !m_Paused && (m_Playing || OneShots.Count > 0); } }
-
-        /// <summary>Playback position of the clip in seconds.</summary>
-        public float time
-        {
-            get { return m_Time; }
-            set { m_Time = m_Clip != null ? Mathf.Clamp(value, 0f, m_Clip.length) : 0f; }
-        }
 
         private List<float> OneShots { get { if (m_OneShots == null) m_OneShots = new List<float>(); return m_OneShots; } }
 
@@ -59,16 +45,7 @@ namespace UnityEngine
             m_Time = 0f;
         }
 
-        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            if (clip == null || !isActiveAndEnabled) return;
-            OneShots.Add(clip.length);
-        }
-
         public void Pause() { m_Paused = true; }
-        public void UnPause() { m_Paused = false; }
 
         public void Stop()
         {

@@ -73,7 +73,6 @@ namespace UnityEngine
 			dst.layer = src.layer;
 			dst.tag = src.tag;
 			dst.activeRaw = src.activeSelf;
-			dst.hideFlags = src.hideFlags;
 			map[src] = dst;
 			map[src.transform] = dst.transform;
 			dst.transform.CopyLocalFrom(src.transform);

@@ -13,7 +13,6 @@ namespace UnityEngine
 		internal static readonly List<Component> components = new List<Component>();
 		internal static readonly List<ScriptableObject> scriptables = new List<ScriptableObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		internal static int wakeSuspended;
 		static bool inEndOfFrame;
 
@@ -62,29 +61,7 @@ namespace UnityEngine
 			inEndOfFrame = true;
 			RunCoroutines(true);
 			inEndOfFrame = false;
-			ProcessDestroys();
 			Compact();
-		}
-
-		internal static void ScheduleDestroy(Object obj, float delay)
-		{
-			obj.pendingDestroy = true;
-			destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + Math.Max(0f, delay)));
-		}
-
-		static void ProcessDestroys()
-		{
-			var due = new List<Object>();
-			for (int i = 0; i < destroyQueue.Count; i++)
-			{
-				if (destroyQueue[i].Value <= Time.time + 1e-5f)
-				{
-					due.Add(destroyQueue[i].Key);
-					destroyQueue.RemoveAt(i);
-					i--;
-				}
-			}
-			foreach (Object o in due) if (!o.destroyed) o.DestroyNow();
 		}
 
 		static void Compact()
@@ -190,30 +167,20 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal const double Frame = 1.0 / 60.0;
-		static double t, ut, rt, levelStart;
+		static double rt;
 		static float scale = 1f;
 		public static float deltaTime { get; private set; } = (float)Frame;
 		public static float unscaledDeltaTime { get { return (float)Frame; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float time { get { return (float)t; } }
-		public static float unscaledTime { get { return (float)ut; } }
 		public static float realtimeSinceStartup { get { return (float)rt; } }
-		public static float timeSinceLevelLoad { get { return (float)(t - levelStart); } }
 		public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); } }
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedTime { get { return time; } }
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 
 		internal static void Advance()
 		{
 			frameCount++;
 			deltaTime = (float)(Frame * scale);
-			t += Frame * scale;
-			ut += Frame;
 			rt += Frame;
 		}
-		internal static void LevelLoaded() { levelStart = t; }
 	}
 
 	/// <summary>Finds and calls the engine's messages (Awake, Update, OnTriggerEnter2D, ...) by name, through
@@ -286,7 +253,6 @@ namespace UnityEngine
 		internal bool done;
 		object wait;
 		int waitFrame;
-		double waitUntil;
 		bool waitEnd;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -302,79 +268,28 @@ namespace UnityEngine
 			waitFrame = Time.frameCount;
 			waitEnd = w is WaitForEndOfFrame;
 			if (waitEnd && !inEnd) waitFrame = Time.frameCount - 1;
-			WaitForSeconds ws = w as WaitForSeconds;
-			if (ws != null) waitUntil = Time.time + ws.seconds;
 		}
 
 		internal bool Ready(bool endOfFrame)
 		{
 			if (waitEnd != endOfFrame) return false;
-			if (wait is WaitForSeconds) return Time.time + 1e-5 >= waitUntil;
 			if (wait is Coroutine) return ((Coroutine)wait).done;
 			if (wait is AsyncOperation) return ((AsyncOperation)wait).isDone;
 			return Time.frameCount > waitFrame;
 		}
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public virtual void Reset() { }
-	}
-
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		public float waitTime { get; set; }
-		double until = -1;
-		public WaitForSecondsRealtime(float time) { waitTime = time; }
-		public override bool keepWaiting
-		{
-			get
-			{
-				if (until < 0) until = Time.realtimeSinceStartup + waitTime;
-				if (Time.realtimeSinceStartup + 1e-5 >= until) { until = -1; return false; }
-				return true;
-			}
-		}
-	}
-
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return !predicate(); } }
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return predicate(); } }
-	}
 
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
-		public event Action<AsyncOperation> completed;
 		internal void Complete()
 		{
 			isDone = true;
 			progress = 1f;
-			if (completed != null) completed(this);
 		}
 	}
 }

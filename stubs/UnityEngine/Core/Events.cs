@@ -17,8 +17,6 @@ namespace UnityEngine.Events
 		internal readonly List<Delegate> calls = new List<Delegate>();
 		internal void Add(Delegate d) { if (d != null) calls.Add(d); }
 		internal void Remove(Delegate d) { calls.RemoveAll(c => c.Equals(d)); }
-		public void RemoveAllListeners() { calls.Clear(); }
-		public int GetPersistentEventCount() { return 0; }
 	}
 
 	[Serializable]

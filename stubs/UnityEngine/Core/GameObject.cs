@@ -5,8 +5,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
@@ -34,7 +32,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_Transform; } }
-		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
 		public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
 		public bool CompareTag(string t) { return m_Tag == t; }
@@ -51,10 +48,6 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		public SceneManagement.Scene scene
-		{
-			get { return SceneManagement.SceneManager.SceneForHandle(m_Transform.root.gameObject.sceneHandle); }
-		}
 		internal bool activeRaw { get { return m_Active; } set { m_Active = value; } }
 
 		public void SetActive(bool value)
@@ -69,7 +62,7 @@ namespace UnityEngine
 		{
 			if (destroyed) return null;
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+				foreach (Type req in new[] { rc.m_Type0, rc.m_Type1 })
 					if (req != null && !req.IsAbstract && GetComponent(req) == null) AddComponent(req);
 			if (typeof(Transform).IsAssignableFrom(type))
 			{
@@ -117,11 +110,6 @@ namespace UnityEngine
 		{
 			foreach (Component c in components) if (!c.destroyed && c.GetType().Name == type) return c;
 			return null;
-		}
-		public bool TryGetComponent<T>(out T component)
-		{
-			component = GetComponent<T>();
-			return component != null;
 		}
 		public T[] GetComponents<T>()
 		{
@@ -192,13 +180,6 @@ namespace UnityEngine
 			return l.ToArray();
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			foreach (Component c in components.ToArray()) Messages.SendMessageTo(c, methodName, value);
-		}
-
 		internal override void DestroyNow()
 		{
 			if (destroyed) return;
@@ -209,36 +190,6 @@ namespace UnityEngine
 			foreach (Component c in components) c.destroyed = true;
 			Transform p = m_Transform.m_Parent;
 			if (!ReferenceEquals(p, null)) { p.children.Remove(m_Transform); m_Transform.m_Parent = null; }
-		}
-
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in Engine.gameObjects.ToArray())
-			{
-				if (go.destroyed || !go.activeInHierarchy) continue;
-				if (name.Contains("/"))
-				{
-					string path = name.TrimStart('/');
-					if (!ReferenceEquals(go.transform.parent, null)) continue;
-					string[] parts = path.Split(new[] { '/' }, 2);
-					if (go.name != parts[0]) continue;
-					if (parts.Length == 1) return go;
-					Transform t = go.transform.Find(parts[1]);
-					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-				}
-				else if (go.name == name) return go;
-			}
-			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Engine.gameObjects.Where(g => !g.destroyed && g.activeInHierarchy && g.m_Tag == tag).ToArray();
 		}
 	}
 }

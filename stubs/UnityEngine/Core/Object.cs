@@ -4,23 +4,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum HideFlags
-	{
-		None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8,
-		DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61
-	}
-
 	public class Object
 	{
 		static int nextId;
 		int m_InstanceID = ++nextId;
 		string m_Name = "";
 		internal bool destroyed;
-		internal bool pendingDestroy;
 
-		public HideFlags hideFlags { get; set; }
 		public virtual string name { get { return m_Name; } set { m_Name = value ?? ""; } }
-		public int GetInstanceID() { return m_InstanceID; }
 
 		internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 		public static bool operator ==(Object a, Object b)
@@ -50,16 +41,9 @@ namespace UnityEngine
 			Object o = (Object)MemberwiseClone();
 			o.m_InstanceID = ++nextId;
 			o.destroyed = false;
-			o.pendingDestroy = false;
 			return o;
 		}
 
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t)
-		{
-			if (IsNull(obj)) return;
-			Engine.ScheduleDestroy(obj, t);
-		}
 		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
 		{

@@ -5,7 +5,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single = 0, Additive = 1 }
+	public enum LoadSceneMode { Single = 0 }
 
 	public struct Scene : IEquatable<Scene>
 	{
@@ -14,18 +14,6 @@ namespace UnityEngine.SceneManagement
 		internal Scene(int handle, string name) { m_Handle = handle; m_Name = name; }
 		public int handle { get { return m_Handle; } }
 		public string name { get { return m_Name; } }
-		public bool isLoaded { get { return m_Handle != 0; } }
-		public bool IsValid() { return m_Handle != 0; }
-		public int buildIndex { get { return SceneManager.BuildIndex(m_Name); } }
-		public int rootCount { get { return GetRootGameObjects().Length; } }
-		public GameObject[] GetRootGameObjects()
-		{
-			var l = new List<GameObject>();
-			foreach (GameObject go in Engine.RootObjects) if (go.sceneHandle == m_Handle) l.Add(go);
-			return l.ToArray();
-		}
-		public static bool operator ==(Scene a, Scene b) { return a.m_Handle == b.m_Handle; }
-		public static bool operator !=(Scene a, Scene b) { return a.m_Handle != b.m_Handle; }
 		public bool Equals(Scene o) { return m_Handle == o.m_Handle; }
 		public override bool Equals(object o) { return o is Scene && Equals((Scene)o); }
 		public override int GetHashCode() { return m_Handle; }
@@ -41,8 +29,6 @@ namespace UnityEngine.SceneManagement
 		static int nextHandle = 2;
 
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-		public static event UnityAction<Scene> sceneUnloaded;
-		public static event UnityAction<Scene, Scene> activeSceneChanged;
 
 		internal static int ActiveHandle { get { return active.handle; } }
 		internal static Scene SceneForHandle(int h)
@@ -58,10 +44,6 @@ namespace UnityEngine.SceneManagement
 			if (!order.Contains(name)) order.Add(name);
 			builders[name] = build;
 		}
-
-		public static int sceneCount { get { return 1; } }
-		public static int sceneCountInBuildSettings { get { return order.Count; } }
-		public static Scene GetActiveScene() { return active; }
 
 		public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 		public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadSceneAsync(sceneName, mode); }
@@ -94,17 +76,13 @@ namespace UnityEngine.SceneManagement
 
 		static void Activate(string name, AsyncOperation op)
 		{
-			Scene old = active;
 			foreach (GameObject go in Engine.RootObjects)
 				if (go.sceneHandle != DontDestroyHandle) Object.DestroyImmediate(go);
-			if (sceneUnloaded != null) sceneUnloaded(old);
 			active = new Scene(nextHandle++, name);
-			Time.LevelLoaded();
 			Engine.wakeSuspended++;
 			try { builders[name](); }
 			finally { Engine.wakeSuspended--; }
 			Engine.WakeAll();
-			if (activeSceneChanged != null) activeSceneChanged(old, active);
 			if (sceneLoaded != null) sceneLoaded(active, LoadSceneMode.Single);
 			op.Complete();
 		}

@@ -36,13 +36,6 @@ namespace UnityEngine
                                   new Vector3(maxX - minX, maxY - minY, 0f));
             }
         }
-
-        /// <summary>True when the point lies within the bounds.</summary>
-        public bool OverlapPoint(Vector2 point)
-        {
-            Bounds b = bounds;
-            return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y;
-        }
     }
 
     public class BoxCollider2D : Collider2D
@@ -86,9 +79,6 @@ namespace UnityEngine
 
         /// <summary>The points of the first path, in local space.</summary>
         public Vector2[] points { get { return m_Points; } set { m_Points = value ?? new Vector2[0]; } }
-        public int pathCount { get { return 1; } }
-        public Vector2[] GetPath(int index) { return (Vector2[])m_Points.Clone(); }
-        public void SetPath(int index, Vector2[] path) { m_Points = (Vector2[])path.Clone(); }
 
         internal override List<Vector2> LocalOutline()
         {

@@ -21,15 +21,8 @@ namespace UnityEngine
         public Collider2D collider { get; internal set; }
         /// <summary>This object's collider.</summary>
         public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-        public Rigidbody2D otherRigidbody { get { return otherCollider != null ? otherCollider.attachedRigidbody : null; } }
         public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
         public Vector2 relativeVelocity { get; internal set; }
-        public ContactPoint2D[] contacts { get { return (ContactPoint2D[])m_Contacts.Clone(); } }
-        public int contactCount { get { return m_Contacts.Length; } }
-
-        public ContactPoint2D GetContact(int index) { return m_Contacts[index]; }
 
         public int GetContacts(ContactPoint2D[] contacts)
         {
@@ -46,9 +39,6 @@ namespace UnityEngine
         public Vector2 normal { get; internal set; }
         public float distance { get; internal set; }
         public float fraction { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 
-        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
     public static class Physics2D
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = ~0;
         /// <summary>Gap within which two solid colliders still count as touching.</summary>
         public const float ContactOffset = 0.01f;
         public static bool queriesHitTriggers = true;

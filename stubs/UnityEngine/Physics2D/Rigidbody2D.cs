@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine (Unity engine): Rigidbody2D. Moves its transform by its velocity each physics step.
 namespace UnityEngine
 {
-    public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
+    public enum RigidbodyType2D { Dynamic = 0, Static = 2 }
 
     public class Rigidbody2D : Component
     {
@@ -14,25 +14,5 @@ namespace UnityEngine
         public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
         public float angularVelocity { get { return m_AngularVelocity; } set { m_AngularVelocity = value; } }
         public RigidbodyType2D bodyType { get { return m_BodyType; } set { m_BodyType = value; } }
-        public bool isKinematic
-        {
-            get { return m_BodyType == RigidbodyType2D.Kinematic; }
-            set { m_BodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        }
-
-        public Vector2 position
-        {
-            get { return transform.position; }
-            set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        }
-
-        public float rotation
-        {
-            get { return transform.eulerAngles.z; }
-            set { transform.rotation = Quaternion.Euler(0f, 0f, value); }
-        }
-
-        public void MovePosition(Vector2 p) { position = p; }
-        public void MoveRotation(float angle) { rotation = angle; }
     }
 }

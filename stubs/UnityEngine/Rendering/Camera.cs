@@ -10,27 +10,11 @@ namespace UnityEngine
         [SerializeField] private float m_OrthographicSize = 5f;
         [SerializeField] private RenderTexture m_TargetTexture;
         [SerializeField] private Color m_BackgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-        [SerializeField] private int m_CullingMask = -1;
-        [SerializeField] private float m_Depth;
         [System.NonSerialized] private float m_Aspect = -1f;
-
-        /// <summary>The first enabled camera tagged MainCamera.</summary>
-        public static Camera main
-        {
-            get
-            {
-                foreach (var c in Object.FindObjectsOfType<Camera>())
-                    if (c.enabled && c.CompareTag("MainCamera")) return c;
-                return null;
-            }
-        }
 
         public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
         public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
         public RenderTexture targetTexture { get { return m_TargetTexture; } set { m_TargetTexture = value; } }
-        public Color backgroundColor { get { return m_BackgroundColor; } set { m_BackgroundColor = value; } }
-        public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
-        public float depth { get { return m_Depth; } set { m_Depth = value; } }
 
         public int pixelWidth { get { return m_TargetTexture != null ? m_TargetTexture.width : DefaultPixelWidth; } }
         public int pixelHeight { get { return m_TargetTexture != null ? m_TargetTexture.height : DefaultPixelHeight; } }
@@ -41,7 +25,6 @@ namespace UnityEngine
             get { return m_Aspect > 0f ? m_Aspect : (float)pixelWidth / Mathf.Max(1, pixelHeight); }
             set { m_Aspect = value; }
         }
-        public void ResetAspect() { m_Aspect = -1f; }
 
         /// <summary>Viewport (0..1 over the view, z = distance along the view) of a world point, orthographic.</summary>
         public Vector3 WorldToViewportPoint(Vector3 position)
@@ -49,13 +32,6 @@ namespace UnityEngine
             Vector3 d = Quaternion.Inverse(transform.rotation) * (position - transform.position);
             float h = m_OrthographicSize * 2f, w = h * aspect;
             return new Vector3(d.x / w + 0.5f, d.y / h + 0.5f, d.z);
-        }
-
-        public Vector3 ViewportToWorldPoint(Vector3 position)
-        {
-            float h = m_OrthographicSize * 2f, w = h * aspect;
-            var d = new Vector3((position.x - 0.5f) * w, (position.y - 0.5f) * h, position.z);
-            return transform.position + transform.rotation * d;
         }
     }
 }

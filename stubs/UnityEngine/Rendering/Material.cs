@@ -64,13 +64,6 @@ namespace UnityEngine
         public Vector2 mainTextureOffset { get { return GetTextureOffset(s_MainTex); } set { SetTextureOffset(s_MainTex, value); } }
         public Vector2 mainTextureScale { get { return GetTextureScale(s_MainTex); } set { SetTextureScale(s_MainTex, value); } }
 
-        public bool HasProperty(string name) { return HasProperty(Shader.PropertyToID(name)); }
-        public bool HasProperty(int id)
-        {
-            return m_Floats.ContainsKey(id) || m_Colors.ContainsKey(id) || m_Vectors.ContainsKey(id) || m_Textures.ContainsKey(id)
-                || m_Offsets.ContainsKey(id) || m_Scales.ContainsKey(id);
-        }
-
         public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
         public void SetFloat(int id, float value) { m_Floats[id] = value; }
         public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
@@ -83,8 +76,6 @@ namespace UnityEngine
 
         public void SetVector(string name, Vector4 value) { SetVector(Shader.PropertyToID(name), value); }
         public void SetVector(int id, Vector4 value) { m_Vectors[id] = value; }
-        public Vector4 GetVector(string name) { return GetVector(Shader.PropertyToID(name)); }
-        public Vector4 GetVector(int id) { Vector4 v; return m_Vectors.TryGetValue(id, out v) ? v : new Vector4(0f, 0f, 0f, 0f); }
 
         public void SetTexture(string name, Texture value) { SetTexture(Shader.PropertyToID(name), value); }
         public void SetTexture(int id, Texture value) { m_Textures[id] = value; }

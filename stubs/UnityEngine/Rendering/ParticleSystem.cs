@@ -13,13 +13,6 @@ namespace UnityEngine
             public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
         }
 
-        public struct MinMaxCurve
-        {
-            public MinMaxCurve(float constant) { this.constant = constant; }
-            public float constant;
-            public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
-        }
-
         /// <summary>The main settings; its setters write through to the system.</summary>
         public struct MainModule
         {
@@ -28,30 +21,14 @@ namespace UnityEngine
 
             public float duration { get { return m_System.m_Duration; } set { m_System.m_Duration = value; } }
             public bool loop { get { return m_System.m_Loop; } set { m_System.m_Loop = value; } }
-            public bool playOnAwake { get { return m_System.m_PlayOnAwake; } set { m_System.m_PlayOnAwake = value; } }
             public MinMaxGradient startColor { get { return m_System.m_StartColor; } set { m_System.m_StartColor = value.color; } }
-            public MinMaxCurve startSize { get { return m_System.m_StartSize; } set { m_System.m_StartSize = value.constant; } }
-            public MinMaxCurve startLifetime { get { return m_System.m_StartLifetime; } set { m_System.m_StartLifetime = value.constant; } }
-            public MinMaxCurve startSpeed { get { return m_System.m_StartSpeed; } set { m_System.m_StartSpeed = value.constant; } }
-            public int maxParticles { get { return m_System.m_MaxParticles; } set { m_System.m_MaxParticles = value; } }
-        }
-
-        public struct EmissionModule
-        {
-            private readonly ParticleSystem m_System;
-            internal EmissionModule(ParticleSystem system) { m_System = system; }
-
-            public bool enabled { get { return m_System.m_EmissionEnabled; } set { m_System.m_EmissionEnabled = value; } }
-            public MinMaxCurve rateOverTime { get { return m_System.m_RateOverTime; } set { m_System.m_RateOverTime = value.constant; } }
         }
 
         [SerializeField] private float m_Duration = 5f;
         [SerializeField] private bool m_Loop = true;
         [SerializeField] private bool m_PlayOnAwake = true;
         [SerializeField] private Color m_StartColor = Color.white;
-        [SerializeField] private float m_StartSize = 1f;
         [SerializeField] private float m_StartLifetime = 5f;
-        [SerializeField] private float m_StartSpeed = 5f;
         [SerializeField] private int m_MaxParticles = 1000;
         [SerializeField] private bool m_EmissionEnabled = true;
         [SerializeField] private float m_RateOverTime = 10f;
@@ -64,14 +41,8 @@ namespace UnityEngine
         [System.NonSerialized] private List<float> m_Ages = new List<float>();
 
         public MainModule main { get { return new MainModule(this); } }
-        public EmissionModule emission { get { return new EmissionModule(this); } }
 
-        public bool isPlaying { get { return m_Playing && !m_Paused; } }
         public bool isEmitting { get { return m_Emitting && !m_Paused; } }
-        public bool isPaused { get { return m_Paused; } }
-        public bool isStopped { get { return !m_Playing && !m_Paused; } }
-        public int particleCount { get { return Ages.Count; } }
-        public float time { get { return m_Time; } }
 
         private List<float> Ages { get { if (m_Ages == null) m_Ages = new List<float>(); return m_Ages; } }
 
@@ -92,8 +63,6 @@ namespace UnityEngine
             m_Paused = false;
             if (Ages.Count == 0) m_Playing = false;
         }
-
-        public void Clear() { Ages.Clear(); if (!m_Emitting) m_Playing = false; }
 
         public void Emit(int count)
         {

@@ -22,23 +22,10 @@ namespace UnityEngine.SocialPlatforms
 
     public interface IScore
     {
-        string leaderboardID { get; set; }
         long value { get; set; }
         string userID { get; }
         string formattedValue { get; }
         int rank { get; }
-        DateTime date { get; }
-        void ReportScore(Action<bool> callback);
-    }
-
-    public interface ILeaderboard
-    {
-        string id { get; set; }
-        IScore[] scores { get; }
-        IScore localUserScore { get; }
-        string title { get; }
-        bool loading { get; }
-        void LoadScores(Action<bool> callback);
     }
 
     public interface ISocialPlatform
@@ -46,7 +33,6 @@ namespace UnityEngine.SocialPlatforms
         ILocalUser localUser { get; }
         void ReportScore(long score, string board, Action<bool> callback);
         void LoadScores(string leaderboardID, Action<IScore[]> callback);
-        ILeaderboard CreateLeaderboard();
         void ShowLeaderboardUI();
     }
 
@@ -82,29 +68,10 @@ namespace UnityEngine.SocialPlatforms
 
     internal sealed class LocalScore : IScore
     {
-        public string leaderboardID { get; set; }
         public long value { get; set; }
         public string userID { get; internal set; }
         public string formattedValue { get { return value.ToString(); } }
         public int rank { get; internal set; }
-        public DateTime date { get; internal set; }
-        public void ReportScore(Action<bool> callback) { LocalPlatform.Instance.ReportScore(value, leaderboardID, callback); }
-    }
-
-    internal sealed class LocalLeaderboard : ILeaderboard
-    {
-        public string id { get; set; }
-        public IScore[] scores { get; private set; } = new IScore[0];
-        public IScore localUserScore { get; private set; }
-        public string title { get { return id; } }
-        public bool loading { get { return false; } }
-
-        public void LoadScores(Action<bool> callback)
-        {
-            scores = LocalPlatform.Instance.Scores(id);
-            localUserScore = scores.FirstOrDefault(s => s.userID == LocalPlatform.Instance.localUser.id);
-            if (callback != null) callback(true);
-        }
     }
 
     internal sealed class LocalSocialPlatform : ISocialPlatform
@@ -122,7 +89,7 @@ namespace UnityEngine.SocialPlatforms
             if (!m_Boards.TryGetValue(board, out entries)) { entries = new Dictionary<string, LocalScore>(); m_Boards[board] = entries; }
             LocalScore old;
             if (!entries.TryGetValue(m_User.id, out old) || score > old.value)
-                entries[m_User.id] = new LocalScore { leaderboardID = board, value = score, userID = m_User.id, date = DateTime.Now };
+                entries[m_User.id] = new LocalScore { value = score, userID = m_User.id };
             if (callback != null) callback(true);
         }
 
@@ -139,8 +106,6 @@ namespace UnityEngine.SocialPlatforms
         {
             if (callback != null) callback(Scores(leaderboardID));
         }
-
-        public ILeaderboard CreateLeaderboard() { return new LocalLeaderboard(); }
 
         /// <summary>Prints each leaderboard: a header line, then one line per score.</summary>
         public void ShowLeaderboardUI()
@@ -164,7 +129,6 @@ namespace UnityEngine
         public static ILocalUser localUser { get { return Active.localUser; } }
         public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
         public static void LoadScores(string leaderboardID, Action<IScore[]> callback) { Active.LoadScores(leaderboardID, callback); }
-        public static ILeaderboard CreateLeaderboard() { return Active.CreateLeaderboard(); }
         public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
     }
 }

@@ -6,7 +6,7 @@ namespace UnityEngine.UI
 {
     public class ScrollRect : MonoBehaviour
     {
-        public enum MovementType { Unrestricted, Elastic, Clamped }
+        public enum MovementType { Elastic = 1 }
 
         [System.Serializable]
         public class ScrollRectEvent : UnityEvent<Vector2> { }
@@ -24,7 +24,6 @@ namespace UnityEngine.UI
         [SerializeField] private Scrollbar m_VerticalScrollbar;
         [SerializeField] private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         [System.NonSerialized] private Vector2 m_Normalized = new Vector2(0f, 1f);
-        [System.NonSerialized] private Vector2 m_Velocity;
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
         public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
@@ -42,25 +41,12 @@ namespace UnityEngine.UI
             get { if (m_OnValueChanged == null) m_OnValueChanged = new ScrollRectEvent(); return m_OnValueChanged; }
             set { m_OnValueChanged = value; }
         }
-        public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
 
-        public Vector2 normalizedPosition
-        {
-            get { return m_Normalized; }
-            set { SetNormalized(new Vector2(Mathf.Clamp01(value.x), Mathf.Clamp01(value.y))); }
-        }
-        public float horizontalNormalizedPosition
-        {
-            get { return m_Normalized.x; }
-            set { SetNormalized(new Vector2(Mathf.Clamp01(value), m_Normalized.y)); }
-        }
         public float verticalNormalizedPosition
         {
             get { return m_Normalized.y; }
             set { SetNormalized(new Vector2(m_Normalized.x, Mathf.Clamp01(value))); }
         }
-
-        public void StopMovement() { m_Velocity = Vector2.zero; }
 
         private void SetNormalized(Vector2 v)
         {
@@ -89,6 +75,5 @@ namespace UnityEngine.UI
         [SerializeField] private bool m_ShowMaskGraphic = true;
         public bool showMaskGraphic { get { return m_ShowMaskGraphic; } set { m_ShowMaskGraphic = value; } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public Graphic graphic { get { return GetComponent<Graphic>(); } }
     }
 }

@@ -49,7 +49,5 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
-        [SerializeField] private float m_Value;
-        public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
     }
 }

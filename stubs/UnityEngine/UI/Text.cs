@@ -15,7 +15,6 @@ namespace UnityEngine.UI
         [SerializeField] private string m_Text = "";
         [SerializeField] private Font m_Font;
         [SerializeField] private int m_FontSize = 14;
-        [SerializeField] private FontStyle m_FontStyle = FontStyle.Normal;
         [SerializeField] private TextAnchor m_Alignment = TextAnchor.UpperLeft;
         [SerializeField] private float m_LineSpacing = 1f;
         [SerializeField] private HorizontalWrapMode m_HorizontalOverflow = HorizontalWrapMode.Wrap;
@@ -29,7 +28,6 @@ namespace UnityEngine.UI
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
         public Font font { get { return m_Font; } set { m_Font = value; } }
         public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
-        public FontStyle fontStyle { get { return m_FontStyle; } set { m_FontStyle = value; } }
         public TextAnchor alignment { get { return m_Alignment; } set { m_Alignment = value; } }
         public float lineSpacing { get { return m_LineSpacing; } set { m_LineSpacing = value; } }
         public HorizontalWrapMode horizontalOverflow { get { return m_HorizontalOverflow; } set { m_HorizontalOverflow = value; } }
@@ -38,10 +36,8 @@ namespace UnityEngine.UI
         public int resizeTextMinSize { get { return m_MinSize; } set { m_MinSize = value; } }
         public int resizeTextMaxSize { get { return m_MaxSize; } set { m_MaxSize = value; } }
         public bool alignByGeometry { get { return m_AlignByGeometry; } set { m_AlignByGeometry = value; } }
-        public bool supportRichText { get { return m_RichText; } set { m_RichText = value; } }
-        public override Texture mainTexture { get { return m_Font != null && m_Font.material != null ? m_Font.material.mainTexture : base.mainTexture; } }
 
-        private float CharWidth { get { return m_FontSize * CharWidthFactor * (m_FontStyle == FontStyle.Bold || m_FontStyle == FontStyle.BoldAndItalic ? 1.1f : 1f); } }
+        private float CharWidth { get { return m_FontSize * CharWidthFactor; } }
 
         private string[] Paragraphs()
         {

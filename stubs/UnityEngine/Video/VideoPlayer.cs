@@ -1,10 +1,8 @@
 // Stand-in for UnityEngine.Video (Unity engine): VideoPlayer and VideoClip. Plays a clip's timeline in real time
-// (unscaled) with no pictures, raising prepareCompleted, frameReady and loopPointReached.
+// (unscaled) with no pictures, raising frameReady.
 namespace UnityEngine.Video
 {
-    public enum VideoRenderMode { CameraFarPlane = 0, CameraNearPlane = 1, RenderTexture = 2, MaterialOverride = 3, APIOnly = 4 }
-    public enum VideoSource { VideoClip = 0, Url = 1 }
-    public enum VideoAudioOutputMode { None = 0, AudioSource = 1, Direct = 2, APIOnly = 3 }
+    public enum VideoRenderMode { RenderTexture = 2, APIOnly = 4 }
 
     public sealed class VideoClip : Object
     {
@@ -20,26 +18,19 @@ namespace UnityEngine.Video
 
         public double length { get; private set; }
         public double frameRate { get; private set; }
-        public ulong frameCount { get { return (ulong)System.Math.Round(length * frameRate); } }
         public uint width { get; private set; }
         public uint height { get; private set; }
     }
 
     public sealed class VideoPlayer : Behaviour
     {
-        public delegate void EventHandler(VideoPlayer source);
         public delegate void FrameReadyEventHandler(VideoPlayer source, long frameIdx);
 
-        public event EventHandler prepareCompleted;
-        public event EventHandler started;
-        public event EventHandler loopPointReached;
         public event FrameReadyEventHandler frameReady;
 
         [SerializeField] private VideoClip m_Clip;
         [SerializeField] private RenderTexture m_TargetTexture;
         [SerializeField] private VideoRenderMode m_RenderMode = VideoRenderMode.RenderTexture;
-        [SerializeField] private VideoSource m_Source = VideoSource.VideoClip;
-        [SerializeField] private VideoAudioOutputMode m_AudioOutputMode = VideoAudioOutputMode.Direct;
         [SerializeField] private bool m_PlayOnAwake = true;
         [SerializeField] private bool m_Looping;
         [SerializeField] private bool m_SendFrameReadyEvents;
@@ -59,20 +50,11 @@ namespace UnityEngine.Video
         }
         public RenderTexture targetTexture { get { return m_TargetTexture; } set { m_TargetTexture = value; } }
         public VideoRenderMode renderMode { get { return m_RenderMode; } set { m_RenderMode = value; } }
-        public VideoSource source { get { return m_Source; } set { m_Source = value; } }
-        public VideoAudioOutputMode audioOutputMode { get { return m_AudioOutputMode; } set { m_AudioOutputMode = value; } }
         public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
         public bool isLooping { get { return m_Looping; } set { m_Looping = value; } }
         public bool sendFrameReadyEvents { get { return m_SendFrameReadyEvents; } set { m_SendFrameReadyEvents = value; } }
-        public float playbackSpeed { get { return m_PlaybackSpeed; } set { m_PlaybackSpeed = value; } }
 
-        public bool isPrepared { get { return m_Prepared; } }
-        public bool isPlaying { get { return m_Playing && !m_Paused; } }
-        public bool isPaused { get { return m_Paused; } }
-        public double time { get { return m_Time; } set { m_Time = value; } }
         public long frame { get { return m_Clip != null ? (long)(m_Time * m_Clip.frameRate) : -1; } }
-        public ulong frameCount { get { return m_Clip != null ? m_Clip.frameCount : 0; } }
-        public double length { get { return m_Clip != null ? m_Clip.length : 0.0; } }
 
         /// <summary>The picture: the target texture, or (API only) a texture of the clip's size.</summary>
         public Texture texture
@@ -97,15 +79,9 @@ namespace UnityEngine.Video
         {
             if (m_Clip == null) return;
             if (!m_Prepared) CompletePrepare();
-            if (!m_Playing)
-            {
-                m_Playing = true;
-                if (started != null) started(this);
-            }
+            m_Playing = true;
             m_Paused = false;
         }
-
-        public void Pause() { if (m_Playing) m_Paused = true; }
 
         public void Stop()
         {
@@ -120,7 +96,6 @@ namespace UnityEngine.Video
         {
             m_Preparing = false;
             m_Prepared = true;
-            if (prepareCompleted != null) prepareCompleted(this);
         }
 
         private void OnEnable()
@@ -141,7 +116,6 @@ namespace UnityEngine.Video
             m_Time += Time.unscaledDeltaTime * m_PlaybackSpeed;
             if (m_Time >= m_Clip.length)
             {
-                if (loopPointReached != null) loopPointReached(this);
                 if (m_Looping && m_Clip.length > 0) m_Time %= m_Clip.length;
                 else { m_Time = m_Clip.length; m_Playing = false; }
             }
