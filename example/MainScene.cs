@@ -535,6 +535,14 @@ public static class MainScene
 			var carExtra = Assets.Prefab(extra);
 			carExtra.AddComponent<SpriteRenderer>().sprite = Assets.Sprite(extra);
 			skin.CarExtras = new[] { carExtra };
+			if (extra == "Lightbar")
+			{
+				// The police lightbar's red and blue lights take turns.
+				var flash = carExtra.AddComponent<LightbarFlash>();
+				flash.redLight = Light(carExtra, "Red Light", 0.12f);
+				flash.blueLight = Light(carExtra, "Blue Light", -0.12f);
+				flash.flashPeriod = 0.25f;
+			}
 
 			var hudExtra = Assets.Prefab(extra + " HUD");
 			var rect = hudExtra.AddComponent<RectTransform>();
@@ -543,6 +551,14 @@ public static class MainScene
 			skin.HUDExtras = new[] { rect };
 		}
 		return skin;
+	}
+
+	static GameObject Light(GameObject lightbar, string name, float y)
+	{
+		var light = Child(lightbar, name);
+		light.transform.localPosition = new Vector3(0f, y, -0.01f);
+		light.AddComponent<SpriteRenderer>().sprite = Assets.Sprite(name);
+		return light;
 	}
 	#endregion
 

@@ -17,6 +17,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using BuildingShader = Constants.Shaders.Crazy.TilingSpriteAtlas.Unlit;
 
 public static class Program
 {
@@ -260,6 +261,17 @@ public static class Program
 				var filter = renderer is MeshRenderer ? go.GetComponent<MeshFilter>() : null;
 				if (filter != null && filter.sharedMesh != null && !string.IsNullOrEmpty(filter.sharedMesh.name) && filter.sharedMesh.name != go.name)
 					sb.Append(" = ").Append(filter.sharedMesh.name);
+				// The target building's flash and swell (its shader properties) while they animate.
+				var mat = filter != null ? renderer.sharedMaterial : null;
+				if (mat != null && mat.shader == BuildingShader.Shader)
+				{
+					float flash = mat.GetFloat(BuildingShader.Properties.FlashAmount);
+					var swell = new Vector3(mat.GetFloat(BuildingShader.Properties.BuildingScaleX),
+						mat.GetFloat(BuildingShader.Properties.BuildingScaleY), mat.GetFloat(BuildingShader.Properties.BuildingScaleZ));
+					if (flash > 0f || swell != Vector3.zero)
+						sb.Append(" flash ").Append(flash.ToString("0.00", Inv)).Append(" swell (").Append(swell.x.ToString("0.00", Inv))
+							.Append(", ").Append(swell.y.ToString("0.00", Inv)).Append(", ").Append(swell.z.ToString("0.00", Inv)).Append(')');
+				}
 				sb.Append('\n');
 			}
 			// Emitting particle systems (wheel dust, effects).

@@ -2,6 +2,7 @@
 // toggle states, screen sizes, scroll positions, swipe hints, notification badges, and the colours and art that a skin sets.
 using System.Globalization;
 using System.Text;
+using CyleBex.Animations;
 using CyleBex.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -65,6 +66,18 @@ public static partial class UiBuilder
 			sb.Append('\n');
 		}
 
+		// Scripted animations: a blinking or fading graphic's alpha, a squash's scale, a scrolling graphic's UV offset.
+		var graphic = go.GetComponent<Graphic>();
+		var text = graphic as Text;
+		if (graphic != null && (text == null || !string.IsNullOrEmpty(text.text))
+			&& (go.GetComponent<BlinkAnimation>() != null || go.GetComponent<FadeAnimation>() != null))
+			sb.Append("alpha ").Append(go.name).Append(' ').Append(graphic.color.a.ToString("0.00", CultureInfo.InvariantCulture)).Append('\n');
+		// (A notification badge's pulse is left to its badge line.)
+		if (go.GetComponent<SquashStretchAnimation>() != null && go.name != "UI_Image_Notify")
+			sb.Append("scale ").Append(go.name).Append(' ').Append(Pair(go.transform.localScale)).Append('\n');
+		if (graphic != null && go.GetComponent<UVAnimation>() != null)
+			sb.Append("uv ").Append(go.name).Append(' ').Append(Pair(graphic.material.mainTextureOffset)).Append('\n');
+
 		var background = go.GetComponent<TiledBackgroundManager>();
 		if (background != null)
 			sb.Append("background ").Append(go.GetComponent<Graphic>().material.name).Append('\n');
@@ -78,6 +91,11 @@ public static partial class UiBuilder
 				return t.name;
 		}
 		return "?";
+	}
+
+	static string Pair(Vector2 v)
+	{
+		return "(" + v.x.ToString("0.00", CultureInfo.InvariantCulture) + ", " + v.y.ToString("0.00", CultureInfo.InvariantCulture) + ")";
 	}
 
 	static string Art(Image image)

@@ -228,14 +228,33 @@ public class JobsGameplayTests
 		}
 	}
 
-	[Fact]
-	public void J16_IndicatorGlowAndDim()
+	// The number that follows the given start of a line (the last one printed).
+	static float Number(string output, string start)
 	{
-		using (var game = new GameProcess())
+		var ms = Regex.Matches(output, "^" + Regex.Escape(start) + @" \(?(-?[\d.]+)", RegexOptions.Multiline);
+		Assert.True(ms.Count > 0, start + " not shown in:\n" + output);
+		return float.Parse(ms[ms.Count - 1].Groups[1].Value, CultureInfo.InvariantCulture);
+	}
+
+	[Fact]
+	public void J16_IndicatorGlowDimAndAnimations()
+	{
+		// A save that owns and wears the police skin, whose car has a lightbar.
+		using (var game = new GameProcess(JobsMenuTests.SaveDir("i police 1", "s activeSkin police")))
 		{
-			string tutorial = game.Send("wait 4", "hold 0.2 Horn", "wait 0.5");
+			// On the title the start hint blinks, the logo squashes and the background drifts.
+			string title = game.Send("wait 4");
+			string later = game.Send("wait 0.5");
+			GameProcess.AssertHas(title, "alpha UI_Text Start Hint 1.00");
+			GameProcess.AssertHas(later, "alpha UI_Text Start Hint 0.00");
+			Assert.NotEqual(Number(title, "scale UI_Image Logo"), Number(later, "scale UI_Image Logo"));
+			Assert.True(Number(later, "uv UI_Tiled Background") > Number(title, "uv UI_Tiled Background"), "background drifts");
+			string tutorial = game.Send("hold 0.2 Horn", "wait 0.5");
 			GameProcess.AssertHas(tutorial, "screen lightness 0.35");
-			string driving = game.Send("hold 0.1 TutorialNext", "wait 0.3", "hold 0.1 TutorialNext", "wait 0.5");
+			// The next step's text fades in.
+			float fade = Number(game.Send("hold 0.1 TutorialNext", "wait 0.1"), "alpha UI_Text Tutorial");
+			Assert.True(fade > 0f && fade < 1f, "tutorial text alpha " + fade);
+			string driving = game.Send("wait 0.2", "hold 0.1 TutorialNext", "wait 0.5");
 			GameProcess.AssertHas(driving, "screen lightness 1.00");
 			var zone = Position(driving, "sprite Target Zone");
 			var glow = Position(driving, "line Glow Outer");
@@ -245,6 +264,20 @@ public class JobsGameplayTests
 			var car = Position(driving, "sprite Car Outline");
 			var arrow = Position(driving, "sprite Target Arrow");
 			Assert.True((arrow.X - car.X) * (zone.X - car.X) + (arrow.Y - car.Y) * (zone.Y - car.Y) > 0, "arrow points at the target");
+			// Only the target building flashes and swells.
+			var flashing = Regex.Matches(driving, @"^mesh Building \d Model \((.*)\) = Building flash ([\d.]+) swell", RegexOptions.Multiline);
+			Assert.Single(flashing);
+			Assert.Equal(zone.X.ToString("0.00", CultureInfo.InvariantCulture) + ", " + zone.Y.ToString("0.00", CultureInfo.InvariantCulture), flashing[0].Groups[1].Value);
+			Assert.True(float.Parse(flashing[0].Groups[2].Value, CultureInfo.InvariantCulture) > 0f);
+			// The lightbar's red and blue lights take turns, one lit at a time.
+			bool red = driving.Contains("sprite Red Light");
+			string next = driving;
+			for (int i = 0; i < 4 && next.Contains("sprite Red Light") == red; i++)
+			{
+				Assert.True(next.Contains("sprite Red Light") != next.Contains("sprite Blue Light"), "one light at a time:\n" + next);
+				next = game.Send("wait 0.1");
+			}
+			Assert.True(next.Contains("sprite Red Light") != red && next.Contains("sprite Blue Light") == red, "the lights swap:\n" + next);
 		}
 	}
 
