@@ -105,6 +105,9 @@ public static class Program
 		return float.Parse(s, NumberStyles.Float, Inv);
 	}
 
+	// The frame in which a hold last released each action.
+	static readonly Dictionary<string, int> releasedAt = new Dictionary<string, int>();
+
 	static void Hold(string[] parts)
 	{
 		if (parts.Length < 3) { Error("usage: hold SECONDS Action[=value] ..."); return; }
@@ -124,6 +127,10 @@ public static class Program
 			names.Add(name);
 			values.Add(value);
 		}
+		// A press of an action released with no frame since waits one frame: the game sees the button up first.
+		int frame;
+		if (names.Exists(n => releasedAt.TryGetValue(n, out frame) && frame == Time.frameCount))
+			Engine.Step();
 		var held = new List<string>();
 		try
 		{
@@ -137,7 +144,10 @@ public static class Program
 		finally
 		{
 			foreach (var name in held)
+			{
 				Rewired.ReInput.SetActionValue(name, 0f);
+				releasedAt[name] = Time.frameCount;
+			}
 		}
 	}
 

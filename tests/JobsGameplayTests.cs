@@ -222,6 +222,9 @@ public class JobsGameplayTests
 			Assert.DoesNotContain("Title: Paused", resumed);
 			Assert.Equal(at.X, Position(resumed, "sprite Car Outline").X);
 			Assert.True(Position(game.Send("wait 0.5"), "sprite Car Outline").X > at.X + 1f, "car drives again");
+			// Each hold of the pause key is a press of its own, even with no frame between the two.
+			GameProcess.AssertHas(game.Send("hold 0.1 Pause"), "text UI_Text Title: Paused");
+			Assert.DoesNotContain("Title: Paused", game.Send("hold 0.1 Pause"));
 			string restarted = game.Send("hold 1.2 Restart");
 			GameProcess.AssertHas(restarted, "[Analytics] game_over");
 			GameProcess.AssertHas(restarted, "Steer or honk to start");
