@@ -151,10 +151,11 @@ public static class Program
 		}
 	}
 
-	// "NAME" or "NAME #N": the Nth (1-based) active object of that name.
-	static GameObject FindActive(string spec, out string name)
+	// The T on "NAME" or "NAME #N", the Nth (1-based) active object of that name; else prints why, for the
+	// command, and gives null.
+	static T FindActive<T>(string command, string spec) where T : Component
 	{
-		name = spec;
+		string name = spec;
 		int n = 1;
 		int hash = spec.LastIndexOf(" #", StringComparison.Ordinal);
 		if (hash >= 0)
@@ -170,49 +171,32 @@ public static class Program
 		foreach (var go in ActiveObjects())
 		{
 			if ((go.name == name || go.name.Replace("\n", "\\n") == name) && ++seen == n)
-				return go;
+			{
+				var component = go.GetComponent<T>();
+				if (component == null)
+					Console.Out.WriteLine(command + ": " + spec + " has no " + typeof(T).Name);
+				return component;
+			}
 		}
+		Console.Out.WriteLine(command + ": no active object " + spec);
 		return null;
 	}
 
 	static void Click(string spec)
 	{
 		if (spec.Length == 0) { Error("usage: click NAME [#N]"); return; }
-		string name;
-		var go = FindActive(spec, out name);
-		if (go == null)
-		{
-			Console.Out.WriteLine("click: no active object " + spec);
-			return;
-		}
-		var button = go.GetComponent<Button>();
-		if (button == null)
-		{
-			Console.Out.WriteLine("click: " + spec + " has no Button");
-			return;
-		}
-		button.OnPointerClick(null);
+		var button = FindActive<Button>("click", spec);
+		if (button != null)
+			button.OnPointerClick(null);
 	}
 
 	static void Scroll(string[] parts, string rest)
 	{
 		if (parts.Length < 3) { Error("usage: scroll VALUE NAME"); return; }
 		float value = ParseFloat(parts[1]);
-		string spec = rest.Substring(parts[1].Length).Trim();
-		string name;
-		var go = FindActive(spec, out name);
-		if (go == null)
-		{
-			Console.Out.WriteLine("scroll: no active object " + spec);
-			return;
-		}
-		var scroll = go.GetComponent<ScrollRect>();
-		if (scroll == null)
-		{
-			Console.Out.WriteLine("scroll: " + spec + " has no ScrollRect");
-			return;
-		}
-		scroll.verticalNormalizedPosition = value;
+		var scroll = FindActive<ScrollRect>("scroll", rest.Substring(parts[1].Length).Trim());
+		if (scroll != null)
+			scroll.verticalNormalizedPosition = value;
 	}
 
 	// Every object active in the hierarchy, roots in creation order, each followed by its children in order.

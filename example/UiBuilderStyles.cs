@@ -25,7 +25,7 @@ public static partial class UiBuilder
 			Style(Constants.UI.Styles.Flat, false, true),
 			Style(Constants.UI.Styles.Border, true, true),
 			Style(Constants.UI.Styles.BorderNoTitle, true, false),
-			DropshadowStyle(),
+			Style(Constants.UI.Styles.Dropshadow, false, true, dropshadow: true),
 			InvisibleStyle()
 		};
 		manager.DefaultCanvas = CanvasPrefab();
@@ -39,28 +39,15 @@ public static partial class UiBuilder
 
 	#region Styles
 
-	static UIStyleDefinition Style(string name, bool border, bool title)
+	// Texts in a dropshadow style are a UIUnityTextDropshadow over two texts: the shadow first, then the text.
+	static UIStyleDefinition Style(string name, bool border, bool title, bool dropshadow = false)
 	{
 		return new UIStyleDefinition
 		{
 			Name = name,
 			Screen = ScreenPrefab(name, border, title),
-			Text = TextPrefab(name),
+			Text = dropshadow ? DropshadowTextPrefab(name) : TextPrefab(name),
 			Button = ButtonPrefab(name, border),
-			Image = ImagePrefab(name)
-		};
-	}
-
-	// Texts in this style are a UIUnityTextDropshadow over two texts: the shadow first, then the text.
-	static UIStyleDefinition DropshadowStyle()
-	{
-		string name = Constants.UI.Styles.Dropshadow;
-		return new UIStyleDefinition
-		{
-			Name = name,
-			Screen = ScreenPrefab(name, false, true),
-			Text = DropshadowTextPrefab(name),
-			Button = ButtonPrefab(name, false),
 			Image = ImagePrefab(name)
 		};
 	}
