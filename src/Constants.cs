@@ -167,6 +167,7 @@ public static class Constants
                 {
                     Texture2D texture = new Texture2D(1, 1);
                     texture.SetPixel(0, 0, UnityEngine.Color.white);
+                    texture.Apply();
                     // Pivot is 0.5, 0.5 so that scaling the source pixel preserves world position.
                     sourcePixel = Sprite.Create(texture, new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
                 }

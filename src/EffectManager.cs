@@ -31,6 +31,8 @@ public class EffectManager : MonoBehaviour
     void Awake()
     {
         SetInstanceOrDestroySelf();
+        // A second manager has destroyed itself and builds no pools.
+        if (Instance != this) return;
         InitPools();
     }
 

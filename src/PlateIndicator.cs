@@ -140,6 +140,7 @@ public class PlateIndicator : MonoBehaviour
     {
         animFinished = false;
         currentFrame = 0;
+        timeToNextFame = frameLength;
         SetAnimationFrame(currentFrame);
     }
 

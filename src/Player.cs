@@ -338,8 +338,8 @@ public class Player : MonoBehaviour
 		}
 		    curRotSpeed = Mathf.Clamp(curRotSpeed, -maxRotSpeed, maxRotSpeed);
         // Screech volume follows how close the turn rate is to its cap, from 0 to 1. A cap of
-        // zero, such as at zero speed with full influence, divides by zero.
-        screechSource.Source.volume = Mathf.Abs(curRotSpeed) / maxRotSpeed;
+        // zero, such as at zero speed with full influence, gives silence.
+        screechSource.Source.volume = maxRotSpeed == 0 ? 0 : Mathf.Abs(curRotSpeed) / maxRotSpeed;
         // The multiplicative form scales whatever modifier is already stored, and UpdateAccel
         // resets it to 1 after using it, so this applies once per frame.
         ApplyFrameSpeedModifier(SlowSpeedModifier, true);

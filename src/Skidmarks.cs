@@ -329,6 +329,9 @@ public class Skidmarks : MonoBehaviour
 
 		if (lastMark == -1)
 		{
+			// A chain start has no quad, so what an earlier use of this slot drew is collapsed.
+			for (int v = index * 4; v < index * 4 + 4; v++) { vertices[v] = Vector3.zero; }
+			meshUpdated = true;
 			return;
 		}
 
@@ -407,7 +410,7 @@ public class Skidmarks : MonoBehaviour
 			{
 				// Shrinking logic
 				var scaleFactor = skidmarks[i].Lifetime.TimeLeft / SectionShrinkTime;
-				skidmarks[i].Width = skidmarks[i].Width * scaleFactor;
+				skidmarks[i].Width = MARK_WIDTH * scaleFactor;
 				// Only vertices change. The triangles stay as they are.
 				UpdateSkidmarksMeshVertsOnly(i);
 			}

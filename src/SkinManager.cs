@@ -43,6 +43,8 @@ public class SkinManager : InitializableSingletonMB<SkinManager>
 
         string skinUID = PlayerPrefHelper.GetValue(Constants.PlayerPrefs.ActiveSkin);
         SetSkin(skinUID);
+        // A saved UID that no skin has any more leaves no skin set, so the default is used.
+        if (CurrentSkin == null) { SetSkin((UnlockableSkin)null); }
 
         // The default skin is always owned; it is bought for free the first time it loads unowned.
         if(CurrentSkin.UID.Equals(Constants.PlayerPrefs.ActiveSkin.DefaultValue) && !CurrentSkin.Purchased)

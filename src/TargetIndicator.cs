@@ -219,8 +219,8 @@ public class TargetIndicator : MonoBehaviour
     // -- POINT METHODS -- //
     private void _pointAtTarget()
     {
-        // update the target rot
-        targetRot = _getRot();
+        // update the target rot; with no target zone the arrow keeps its last rotation
+        if (CyleBex.SingletonMB<GameManager>.Instance.TargetZone != null) { targetRot = _getRot(); }
 
         // go back home
         targetPos = Vector3.zero;

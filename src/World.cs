@@ -126,13 +126,14 @@ public class World : InitializableSingletonMB<World>
         {
             Transform parent = targetZoneTransforms[i].parent;
 
-            for (int j = 1; j < 2; j++)
+            for (int j = 1; ; j++)
             {
                 if (parent == null) break;
 
                 if (parent.CompareTag("Building"))
                 {
                     Buildings[i] = new Building(parent, targetZoneTransforms[i]);
+                    break;
                 }
                 else
                 {

@@ -6,7 +6,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // The rules the menu jobs rest on (issue 8): toggle states, a skin option's four states and its buy
-// check, notification counts along navigation parents, the message dialog's resize to its text.
+// check, notification counts along navigation parents, the layout grid, the message dialog's resize
+// to its text.
 // In-process ones destroy what they create, since the game's statics live as long as the process.
 public class JobsMenuRulesTests
 {
@@ -126,12 +127,23 @@ public class JobsMenuRulesTests
 			Assert.Equal(new uint[] { 0, 1, 1, 1, 1 }, new[] { a.Notifications, b.Notifications, button.Notifications, screen.Notifications, hud.Notifications });
 			Assert.False(a.NotificationIcon.gameObject.activeSelf);
 			Assert.True(hud.NotificationIcon.gameObject.activeSelf);
+			// A reset with nothing to reset is refused and changes no count.
+			a.ResetNotify();
+			Assert.Equal(new uint[] { 0, 1, 1, 1, 1 }, new[] { a.Notifications, b.Notifications, button.Notifications, screen.Notifications, hud.Notifications });
 
 			b.ResetNotify();
 			Assert.False(hud.IsNotifying);
 			Assert.False(hud.NotificationIcon.gameObject.activeSelf);
 		}
 		finally { Object.DestroyImmediate(root); }
+	}
+
+	// The menus' layout grid, with y growing downward as negative values from the container's top.
+	[Fact]
+	public void AGridSmallerThanItsContainerSitsInItsMiddle()
+	{
+		var grid = new LayoutGrid { Rows = 1, Columns = 1, CellSize = new Vector2(10f, 10f), ContainerSize = new Vector2(30f, 30f) };
+		Assert.Equal(new Vector2(10f, -20f), grid.GetRect(0, 0).position);
 	}
 
 	// The four states from the change-car list: current, owned, affordable (badge, buy works), too

@@ -135,6 +135,11 @@ public class JobsMenuTests
 		GameProcess.AssertHas(again, "colours UI_Screen Change Car #FFCC1A");
 		Assert.DoesNotContain("hint ", again);
 		Assert.DoesNotContain("text UI_Text: 50", again);
+
+		// A saved skin that no skin has any more: the default skin is put on and saved.
+		File.WriteAllText(Path.Combine(dir, "playerprefs.txt"), Prefs(dir).Replace("s\tactiveSkin\ttaxi", "s\tactiveSkin\tgone"));
+		GameProcess.AssertHas(GameProcess.Run(dir, "wait 4"), "background Classic Background");
+		Assert.Contains("s\tactiveSkin\tdefault", Prefs(dir));
 	}
 
 	[Fact]

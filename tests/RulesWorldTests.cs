@@ -206,4 +206,23 @@ public class RulesWorldTests
 			Object.DestroyImmediate(prefab);
 		}
 	}
+
+	// A skid mark's section narrows evenly over the last SectionShrinkTime (1 s) of its 3 s life.
+	[Fact]
+	public void ASkidMarkShrinksEvenlyOverTheEndOfItsLife()
+	{
+		var go = new GameObject("Skidmarks");
+		try
+		{
+			var marks = go.AddComponent<Skidmarks>();
+			Engine.Step();
+			int start = marks.AddSkidMark(Vector3.zero, new Vector3(0f, 0f, -1f), 1f, -1);
+			marks.AddSkidMark(new Vector3(1f, 0f, 0f), new Vector3(0f, 0f, -1f), 1f, start);
+			Engine.Run(2.5f);
+			// Half a second left: half of the 0.25 width.
+			Vector3[] v = go.GetComponent<MeshFilter>().sharedMesh.vertices;
+			Assert.InRange(Vector3.Distance(v[6], v[7]), 0.115f, 0.135f);
+		}
+		finally { Object.DestroyImmediate(go); }
+	}
 }

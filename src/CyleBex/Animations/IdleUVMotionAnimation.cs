@@ -58,8 +58,8 @@ namespace CyleBex.Animations {
 
             uvOffset = linearPosition + wobble;
 
-            wobble.x = MathHelper.LoopRad(wobble.x);
-            wobble.y = MathHelper.LoopRad(wobble.y);
+            wobbleT.x = MathHelper.LoopRad(wobbleT.x);
+            wobbleT.y = MathHelper.LoopRad(wobbleT.y);
         }
     }
 }

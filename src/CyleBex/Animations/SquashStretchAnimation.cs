@@ -13,8 +13,7 @@ namespace CyleBex.Animations {
         public AnimationMode Mode;
 
         /// <summary>
-        /// Per-axis phase in radians, advanced by Speed each second. PlaybackSpeed does not affect
-        /// it.
+        /// Per-axis phase in radians, advanced by Speed times PlaybackSpeed each second.
         /// </summary>
         private Vector2 t;
 
@@ -64,7 +63,7 @@ namespace CyleBex.Animations {
         }
 
         protected override void UpdateAnimation() {
-            t += (Speed * Time.deltaTime);
+            t += (Speed * Time.deltaTime * PlaybackSpeed);
 
             Vector2 interp = GetInterpolants();
             transform.localScale = new Vector3(

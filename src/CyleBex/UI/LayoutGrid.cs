@@ -20,10 +20,10 @@ namespace CyleBex.UI
         public Vector2 Size => SizeOf(Rows, Columns);
         public Vector2 Offset => (ContainerSize - Size) / 2;
         /// <summary>
-        /// Origin is the centre of cell (0,0). Example: cell 20x10, offset (5,5) gives (15,0) with
+        /// Origin is the centre of cell (0,0). Example: cell 20x10, offset (5,5) gives (15,-10) with
         /// no OriginOffset.
         /// </summary>
-        public Vector2 Origin => new Vector2(CellSize.x, -CellSize.y) / 2 + Offset + OriginOffset;
+        public Vector2 Origin => new Vector2(CellSize.x, -CellSize.y) / 2 + new Vector2(Offset.x, -Offset.y) + OriginOffset;
         public Vector2 CellPosDelta => new Vector2(CellSize.x + CellSpacing.x, -CellSize.y - CellSpacing.y);
 
         public Vector2 GetPos(int row, int column)

@@ -121,7 +121,7 @@ namespace CyleBex.UI
 		/// </summary>
 		public virtual void ResetNotify()
 		{
-			if (!IsNotifying) { Debug.LogError("[UIElement](ResetNotify) Element does not have any notifications to reset!"); }
+			if (!IsNotifying) { Debug.LogError("[UIElement](ResetNotify) Element does not have any notifications to reset!"); return; }
 			Notifications--;
 			for (int i = 0; i < NavigationParentCount; i++)
 			{

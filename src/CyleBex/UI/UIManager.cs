@@ -111,7 +111,7 @@ namespace CyleBex.UI
 			where TButton : UIButton
 		{
 			var styleDefinition = GetStyle(style);
-			if (!CheckIfStyleHasPrefab(styleDefinition.Button, style, "Button"))
+			if (styleDefinition == null || !CheckIfStyleHasPrefab(styleDefinition.Button, style, "Button"))
 				return null;
 
 			// Build from the style's prefab first. If its button component is not of type TButton,
@@ -148,6 +148,7 @@ namespace CyleBex.UI
 			where TToggleButton : UIToggleButton
 		{
 			var button = CreateButton(style, parent, name);
+			if (button == null) { return null; }
 			var go = button.gameObject;
 
 			TToggleButton toggleButton = null;
@@ -181,7 +182,7 @@ namespace CyleBex.UI
 			where TScreen : UIScreen
 		{
 			var styleDefinition = GetStyle(style);
-			if (!CheckIfStyleHasPrefab(styleDefinition.Screen, style, "Screen"))
+			if (styleDefinition == null || !CheckIfStyleHasPrefab(styleDefinition.Screen, style, "Screen"))
 				return null;
 
 			// The cast throws if the style's Screen prefab is not a TScreen. The same holds for
@@ -199,7 +200,7 @@ namespace CyleBex.UI
 			where TText : UIText
 		{
 			var styleDefinition = GetStyle(style);
-			if (!CheckIfStyleHasPrefab(styleDefinition.Text, style, "Text"))
+			if (styleDefinition == null || !CheckIfStyleHasPrefab(styleDefinition.Text, style, "Text"))
 				return null;
 
 			var item = (TText)CreateElement(styleDefinition.Text, parent, name);
@@ -217,7 +218,7 @@ namespace CyleBex.UI
 			where TImage : UIImage
 		{
 			var styleDefinition = GetStyle(style);
-			if (!CheckIfStyleHasPrefab(styleDefinition.Image, style, "Image"))
+			if (styleDefinition == null || !CheckIfStyleHasPrefab(styleDefinition.Image, style, "Image"))
 				return null;
 
 			var item = (TImage)CreateElement(styleDefinition.Image, parent, name);
@@ -238,9 +239,8 @@ namespace CyleBex.UI
 				// With worldPositionStays false, the prefab's local layout is kept under the new
 				// parent.
 				canvas.transform.SetParent(parent, false);
-				// GetComponentInParent also finds the canvas's own Canvas, so this check passes
-				// for any parent given.
-				if (canvas.GetComponentInParent<Canvas>())
+				// Looked up from the parent, so the canvas's own Canvas is not found.
+				if (parent.GetComponentInParent<Canvas>())
 				{
 					SetCanvasAsChild(canvas);
 				}
@@ -281,7 +281,7 @@ namespace CyleBex.UI
 		public virtual Image CreateImage
 			(string name = "UI_Image", RectTransform parent = null, string iconName = null, bool preserveAspect = true, bool raycastTarget = false)
 		{
-			return CreateImage(name, parent, IconDatabase.GetIcon(iconName), preserveAspect, raycastTarget);
+			return CreateImage(name, parent, iconName != null ? IconDatabase.GetIcon(iconName) : null, preserveAspect, raycastTarget);
 		}
 		#endregion
 		#region Scroll View

@@ -9,8 +9,8 @@ namespace CyleBex.Utility
 
         public static float QuadOut(float t)
         {
-            // This is the mirror 1 - t*t, which falls from 1 to 0 rather than rising.
-            return 1 - QuadIn(t);
+            // The mirror of QuadIn: rises from 0 to 1, fast at first and slowing at the end.
+            return 1 - QuadIn(1 - t);
         }
 
         public static float QuadInOut(float t)

@@ -18,6 +18,8 @@ namespace UnityEngine
 
         /// <summary>Accepted and forgotten: the stand-in keeps no pixels.</summary>
         public void SetPixel(int x, int y, Color color) { }
+        /// <summary>Nothing to upload: the stand-in has no GPU.</summary>
+        public void Apply() { }
     }
 
     public class RenderTexture : Texture
