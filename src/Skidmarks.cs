@@ -331,7 +331,7 @@ public class Skidmarks : MonoBehaviour
 		{
 			// A chain start has no quad, so what an earlier use of this slot drew is collapsed.
 			for (int v = index * 4; v < index * 4 + 4; v++) { vertices[v] = Vector3.zero; }
-			meshUpdated = true;
+			meshVertsUpdated = true;
 			return;
 		}
 
